@@ -333,6 +333,7 @@ public class GuiManager : MonoBehaviour
                         {
                             if (GUI.Button(getRect(FirstBuyOffset, BuyButtonScale), string.Empty, guiSkin.GetStyle("Buy")))
                             {
+                                gameManager.musicManager.PlaySound(Sounds.CLICK);
                                 // The price is read before the level rises, so the player pays the
                                 // current level's price. After a paid purchase the new level is
                                 // saved, durations are recomputed from it, and the all-upgrades
