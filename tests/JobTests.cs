@@ -183,6 +183,8 @@ public class JobTests : GameTest
         Game.ConsumeCarrots(500);
         Game.ConsumeBonbon(3);
         Game.ConsumeShield(2);
+        Game.ConsumeDoubleCarrots(2);
+        Game.ConsumeChocolateBarBonus(2);
         Game.DonateBonbon(4);
         Do("click Shop", "click Upgrades", "click Buy 2", "click Back", "click SoundEnabled", "click Play", "wait 31");
         float best = Game.bestDistance;
@@ -190,7 +192,7 @@ public class JobTests : GameTest
         GameManager game = Game;
         Assert.Equal(350, game.totalCarrots);
         Assert.Equal(3, game.currentBonbons);
-        Assert.Equal(1, game.totalShields);
+        Assert.Equal((1, 1, 1), (game.totalShields, game.totalDoubleCarrots, game.totalChocolateBarBonus));
         Assert.Equal(4, game.totalBonbonDonated);
         Assert.Equal(2, game.magnetLevel);
         Assert.Equal(0, game.soundStatus);
@@ -214,6 +216,7 @@ public class JobTests : GameTest
         Assert.DoesNotContain("Achievement reported: Bonbon", Engine.Log);
         Do("click Buy 4");
         Assert.Contains("Achievement reported: Bonbon", Engine.Log);
+        Assert.Equal(150, Game.currentBonbons);
     }
 
     [Fact]

@@ -31,6 +31,8 @@ public class RuleTests : GameTest
         SpawnerScript bombs = GameObject.FindGameObjectWithTag("BombSpawner").GetComponent<SpawnerScript>();
         SpawnerScript missiles = GameObject.FindGameObjectWithTag("MissilSpawner").GetComponent<SpawnerScript>();
         SpawnerScript enemies = GameObject.FindGameObjectWithTag("EnemySpawner").GetComponent<SpawnerScript>();
+        Game.currentDistance = 99;
+        Do("wait 0.1");
         Assert.False(bombs.on);
         Game.currentDistance = 100;
         Do("wait 0.1");
