@@ -62,28 +62,14 @@ namespace UnityEngine
 
     public struct Rect
     {
-        public float x;
-        public float y;
-        public float width;
-        public float height;
-
         public Rect(float x, float y, float width, float height)
         {
-            this.x = x;
-            this.y = y;
-            this.width = width;
-            this.height = height;
         }
     }
 
     public struct Color
     {
-        public float r;
-        public float g;
-        public float b;
-        public float a;
-
-        public static Color black => new Color { a = 1 };
+        public static Color black => new Color();
     }
 
     public static class Time
