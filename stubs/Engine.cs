@@ -36,8 +36,8 @@ namespace UnityEngine
 
         public static void Touch(GameObject first, GameObject second)
         {
-            Trigger(first, second);
-            Trigger(second, first);
+            SendToBehaviours(first, "OnTriggerEnter2D", second.GetComponent<Collider2D>());
+            SendToBehaviours(second, "OnTriggerEnter2D", first.GetComponent<Collider2D>());
         }
 
         public static void Frame(float deltaTime)
@@ -82,11 +82,11 @@ namespace UnityEngine
             return scene.Where(o => o.activeInHierarchy);
         }
 
-        internal static void Awake(GameObject gameObject)
+        internal static void SendToBehaviours(GameObject gameObject, string message, params object[] args)
         {
             foreach (MonoBehaviour behaviour in gameObject.components.OfType<MonoBehaviour>().ToList())
             {
-                behaviour.Send("Awake");
+                behaviour.Send(message, args);
             }
         }
 
@@ -120,21 +120,13 @@ namespace UnityEngine
             builders[name]();
             foreach (GameObject gameObject in scene.ToList())
             {
-                Awake(gameObject);
+                SendToBehaviours(gameObject, "Awake");
             }
         }
 
         private static List<MonoBehaviour> Behaviours()
         {
             return Active().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
-        }
-
-        private static void Trigger(GameObject target, GameObject other)
-        {
-            foreach (MonoBehaviour behaviour in target.components.OfType<MonoBehaviour>().ToList())
-            {
-                behaviour.Send("OnTriggerEnter2D", other.GetComponent<Collider2D>());
-            }
         }
     }
 }

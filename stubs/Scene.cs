@@ -23,7 +23,7 @@ namespace UnityEngine
                 copy.gameObject = clone;
                 clone.components.Add(copy);
             }
-            Engine.Awake(clone);
+            Engine.SendToBehaviours(clone, "Awake");
             return clone;
         }
 
