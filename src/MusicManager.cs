@@ -36,8 +36,8 @@ public class MusicManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Halts every source except one holding the boom clip, letting an explosion finish. Only this
-    /// method clears loop, which MUSIC sets.
+    /// Halts every source except one holding the boom clip, letting an explosion finish, and clears
+    /// loop, which MUSIC sets.
     /// </summary>
     public void Stop()
     {
@@ -94,6 +94,7 @@ public class MusicManager : MonoBehaviour
         {
             audioPlayersvalue = this.audioPlayer5;
         }
+        audioPlayersvalue.loop = false;
         switch (sound)
         {
             case Sounds.BOOM:

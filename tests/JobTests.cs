@@ -28,8 +28,11 @@ public class JobTests : GameTest
         Program.Start();
         Assert.Contains("SoundDisabled", Buttons);
         Engine.Log.Clear();
-        Do("click Shop", "click Back");
+        Do("click Shop", "click Back", "click Play", "click Pause");
         Assert.DoesNotContain(Engine.Log, line => line.StartsWith("Sound:"));
+        Assert.False(GameObject.Find("audioPlayer1").GetComponent<AudioSource>().loop);
+        Program.Start();
+        Engine.Log.Clear();
         Do("click SoundDisabled");
         Assert.Equal(new[] { "Sound: click" }, Engine.Log.ToArray());
     }
