@@ -237,14 +237,14 @@ public class GuiManager : MonoBehaviour
                         if (gameManager.bonbonCount == 5)
                         {
                             gameManager.bonbonCount = 0;
-                            gameManager.gpgbion.ReportAchievement(gameManager.gpgbion.AchBestFriends);
+                            gameManager.gpg.ReportAchievement(gameManager.gpg.AchBestFriends);
                             SortSurprise();
                             gameManager.musicManager.PlaySound(Sounds.WINBONUS);
                         }
                         // Saved after the reset, so the stored count is never 5.
                         PlayerPrefs.SetInt("bonbonCount", gameManager.bonbonCount);
                         // Submits the lifetime total, not the 0 to 4 cycle count.
-                        gameManager.gpgbion.SubmitBonbonsLeaderBoard(gameManager.totalBonbonDonated);
+                        gameManager.gpg.SubmitBonbonsLeaderBoard(gameManager.totalBonbonDonated);
                     }
                 }     
                 break;
@@ -309,7 +309,7 @@ public class GuiManager : MonoBehaviour
                             {
                                 gameManager.ConsumeBonbon(100);
                                 // Only the largest pack reports this achievement.
-                                gameManager.gpgbion.ReportAchievement(gameManager.gpgbion.AchBonbon);
+                                gameManager.gpg.ReportAchievement(gameManager.gpg.AchBonbon);
                             }
                         }
                         break;
@@ -346,7 +346,7 @@ public class GuiManager : MonoBehaviour
                                     gameManager.UpdateDurations();
                                     if (gameManager.HaveFourUpgrades())
                                     {
-                                        gameManager.gpgbion.ReportAchievement(gameManager.gpgbion.AchUpgrade);
+                                        gameManager.gpg.ReportAchievement(gameManager.gpg.AchUpgrade);
                                     }
                                 }
                             }
@@ -363,7 +363,7 @@ public class GuiManager : MonoBehaviour
                                     gameManager.UpdateDurations();
                                     if (gameManager.HaveFourUpgrades())
                                     {
-                                        gameManager.gpgbion.ReportAchievement(gameManager.gpgbion.AchUpgrade);
+                                        gameManager.gpg.ReportAchievement(gameManager.gpg.AchUpgrade);
                                     }
                                 }
                             }
@@ -380,7 +380,7 @@ public class GuiManager : MonoBehaviour
                                     gameManager.UpdateDurations();
                                     if (gameManager.HaveFourUpgrades())
                                     {
-                                        gameManager.gpgbion.ReportAchievement(gameManager.gpgbion.AchUpgrade);
+                                        gameManager.gpg.ReportAchievement(gameManager.gpg.AchUpgrade);
                                     }
                                 }
                             }
@@ -397,7 +397,7 @@ public class GuiManager : MonoBehaviour
                                     gameManager.UpdateDurations();
                                     if (gameManager.HaveFourUpgrades())
                                     {
-                                        gameManager.gpgbion.ReportAchievement(gameManager.gpgbion.AchUpgrade);
+                                        gameManager.gpg.ReportAchievement(gameManager.gpg.AchUpgrade);
                                     }
                                 }
                             }

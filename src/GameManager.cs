@@ -83,7 +83,7 @@ public class GameManager : MonoBehaviour {
 	GameObject[] missilSpawner;
 	GameObject[] chocolateSpawner;
 
-	public GPGSyrelor gpgbion;
+	public GPGSyrelor gpg;
 	public bool giftizMission;
 	
 	// Use this for initialization
@@ -91,7 +91,7 @@ public class GameManager : MonoBehaviour {
 		// Scene objects are looked up by name and tag, so renaming or retagging them in the scene
 		// breaks these lookups.
 		playerStartPosition = player.position;
-		gpgbion = GameObject.Find("GPG").GetComponent<GPGSyrelor>();
+		gpg = GameObject.Find("GPG").GetComponent<GPGSyrelor>();
 		shieldAnimation = GameObject.Find("shield").GetComponent<SpriteRenderer>();
 		magnetAnimation = GameObject.Find("magnet").GetComponent<SpriteRenderer>();
 		invicibilityAnimation = GameObject.Find("invincibility").GetComponent<SpriteRenderer>();
@@ -206,23 +206,23 @@ public class GameManager : MonoBehaviour {
 	/// </summary>
 	private void CheckAchievements(){
 		if(currentCarrots >= 100){
-			gpgbion.ReportAchievement(gpgbion.AchCarrotHunter);
+			gpg.ReportAchievement(gpg.AchCarrotHunter);
 		}
 
 		if(currentDistance >= 1000){
-			gpgbion.ReportAchievement(gpgbion.AchRunner);
+			gpg.ReportAchievement(gpg.AchRunner);
 		}
 
 		if(magnetCount >= 15){
-			gpgbion.ReportAchievement(gpgbion.AchMagneto);
+			gpg.ReportAchievement(gpg.AchMagneto);
 		}
 
 		if(invincibilityCount >= 10){
-			gpgbion.ReportAchievement(gpgbion.AchSuperBunny);
+			gpg.ReportAchievement(gpg.AchSuperBunny);
 		}
 
 		if(milkShakeCount >= 50){
-			gpgbion.ReportAchievement(gpgbion.AchChocoholic);
+			gpg.ReportAchievement(gpg.AchChocoholic);
 		}
 	}
 
@@ -339,14 +339,14 @@ public class GameManager : MonoBehaviour {
 				SaveRun();
 
 				currentState = GameStates.RESULTS;
-				gpgbion.SubmitDistanceLeaderBoard((long)currentDistance);
+				gpg.SubmitDistanceLeaderBoard((long)currentDistance);
 				CheckAchievements();
-				gpgbion.loginStatus.ADSCount++;
+				gpg.loginStatus.ADSCount++;
 				// The increment then "> 0" test means an ad is shown after every game over;
 				// roughly 80% of the time (r from 1 to 99, above 20) it is an interstitial,
 				// otherwise a rewarded video.
-				if(gpgbion.loginStatus.ADSCount > 0){
-					gpgbion.loginStatus.ADSCount = 0;
+				if(gpg.loginStatus.ADSCount > 0){
+					gpg.loginStatus.ADSCount = 0;
 					System.Random rnd = new System.Random();
 					long r = rnd.Next(1, 100);
 					Debug.Log(r);
