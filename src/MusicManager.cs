@@ -41,27 +41,27 @@ public class MusicManager : MonoBehaviour
     /// </summary>
     public void Stop()
     {
-        if (audioPlayer1.GetComponent<AudioSource>().clip != this.boom)
+        if (audioPlayer1.clip != this.boom)
         {
             this.audioPlayer1.loop = false;
             this.audioPlayer1.Stop();
         }
-        if (this.audioPlayer2.GetComponent<AudioSource>().clip != this.boom)
+        if (this.audioPlayer2.clip != this.boom)
         {
             this.audioPlayer2.loop = false;
             this.audioPlayer2.Stop();
         }
-        if (this.audioPlayer3.GetComponent<AudioSource>().clip != this.boom)
+        if (this.audioPlayer3.clip != this.boom)
         {
             this.audioPlayer3.loop = false;
             this.audioPlayer3.Stop();
         }
-        if (this.audioPlayer4.GetComponent<AudioSource>().clip != this.boom)
+        if (this.audioPlayer4.clip != this.boom)
         {
             this.audioPlayer4.loop = false;
             this.audioPlayer4.Stop();
         }
-        if (this.audioPlayer5.GetComponent<AudioSource>().clip != this.boom)
+        if (this.audioPlayer5.clip != this.boom)
         {
             this.audioPlayer5.loop = false;
             this.audioPlayer5.Stop();
@@ -70,76 +70,76 @@ public class MusicManager : MonoBehaviour
 
     public void PlaySound(Sounds sound)
     {
-        AudioSource audioPlayersvalue;
+        AudioSource audioPlayer;
 
-         // Takes the first idle source in order; when all five are busy, audioPlayer5 is reused
-         // and whatever it was playing is cut off.
-         if (!audioPlayer1.GetComponent<AudioSource>().isPlaying)
+        // Takes the first idle source in order; when all five are busy, audioPlayer5 is reused
+        // and whatever it was playing is cut off.
+        if (!audioPlayer1.isPlaying)
         {
-            audioPlayersvalue = this.audioPlayer1;
+            audioPlayer = this.audioPlayer1;
         }
-        else if (!audioPlayer2.GetComponent<AudioSource>().isPlaying)
+        else if (!audioPlayer2.isPlaying)
         {
-            audioPlayersvalue = this.audioPlayer2;
+            audioPlayer = this.audioPlayer2;
         }
-        else if (!audioPlayer3.GetComponent<AudioSource>().isPlaying)
+        else if (!audioPlayer3.isPlaying)
         {
-            audioPlayersvalue = this.audioPlayer3;
+            audioPlayer = this.audioPlayer3;
         }
-        else if (!audioPlayer4.GetComponent<AudioSource>().isPlaying)
+        else if (!audioPlayer4.isPlaying)
         {
-            audioPlayersvalue = this.audioPlayer4;
+            audioPlayer = this.audioPlayer4;
         }
         else
         {
-            audioPlayersvalue = this.audioPlayer5;
+            audioPlayer = this.audioPlayer5;
         }
-        audioPlayersvalue.loop = false;
+        audioPlayer.loop = false;
         switch (sound)
         {
             case Sounds.BOOM:
-                audioPlayersvalue.clip = this.boom;
+                audioPlayer.clip = this.boom;
                 break;
             case Sounds.HIT:
-                audioPlayersvalue.clip = this.hit;
+                audioPlayer.clip = this.hit;
                 break;
             case Sounds.MUSIC:
-                audioPlayersvalue.clip = this.music;
-                audioPlayersvalue.loop = true;
+                audioPlayer.clip = this.music;
+                audioPlayer.loop = true;
                 break;
             case Sounds.STEAL:
-                audioPlayersvalue.clip = this.steal;
+                audioPlayer.clip = this.steal;
                 break;
             case Sounds.WIN:
-                audioPlayersvalue.clip = this.win;
+                audioPlayer.clip = this.win;
                 break;
             case Sounds.PICKUP:
-                audioPlayersvalue.clip = this.pickup;
+                audioPlayer.clip = this.pickup;
                 break;
             case Sounds.MAGNET:
-                audioPlayersvalue.clip = this.magnet;
+                audioPlayer.clip = this.magnet;
                 break;
             case Sounds.INVI:
-                audioPlayersvalue.clip = this.invi;
+                audioPlayer.clip = this.invi;
                 break;
             case Sounds.GULP:
-                audioPlayersvalue.clip = this.gulp;
+                audioPlayer.clip = this.gulp;
                 break;
             case Sounds.JUMP:
-                audioPlayersvalue.clip = this.jump;
+                audioPlayer.clip = this.jump;
                 break;
             case Sounds.CLICK:
-                audioPlayersvalue.clip = this.click;
+                audioPlayer.clip = this.click;
                 break;
             case Sounds.WINBONUS:
-                audioPlayersvalue.clip = this.winBonus;
+                audioPlayer.clip = this.winBonus;
                 break;
         }
         // The clip is assigned even when sound is off, and only a soundStatus of 1 plays it. Muted
         // sources stay idle, so audioPlayer1 is picked every time.
         if (this.gameManager.soundStatus == 1)
         {
-            audioPlayersvalue.Play();
+            audioPlayer.Play();
         }
     }
 }
