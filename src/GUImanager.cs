@@ -106,25 +106,25 @@ public class GuiManager : MonoBehaviour
     /// </summary>
     public Texture2D GetGiftizButtonTexture()
     {
-        Texture2D texturevalue = null;
+        Texture2D texture = null;
         switch(GiftizBinding.giftizButtonState)
         {
             case GiftizBinding.GiftizButtonState.INVISIBLE:
-                texturevalue = m_textureInvisible;
+                texture = m_textureInvisible;
                 break;
             case GiftizBinding.GiftizButtonState.NAKED:
-                texturevalue = m_textureNaked;
+                texture = m_textureNaked;
                 break;
             case GiftizBinding.GiftizButtonState.BADGE:
-                texturevalue = m_textureBadge;
+                texture = m_textureBadge;
                 break;
             case GiftizBinding.GiftizButtonState.WARNING:
-                texturevalue = m_textureWarning;
+                texture = m_textureWarning;
                 break;
             default:
                 break;
         }
-        return texturevalue;
+        return texture;
     }
 
     void OnGUI()
@@ -132,8 +132,7 @@ public class GuiManager : MonoBehaviour
         // OnGUI runs several times per frame (layout, repaint, input), so everything in a branch
         // repeats on each pass; GUI.Button returns true only on the pass that handles the click.
         GUI.contentColor = Color.black;
-        GameStates state = gameManager.currentState;
-        switch (state)
+        switch (gameManager.currentState)
         {
             case GameStates.START:
                 // Hides the other screens' objects and the in-run counters on every pass, so
@@ -194,14 +193,10 @@ public class GuiManager : MonoBehaviour
                     Application.OpenURL("http://www.facebook.com/examplegamepage");
                 }
                 // Giftiz
-                GUIStyleState customNormalState = m_styleButton.normal;
-
                 Texture2D buttonTexture = GetGiftizButtonTexture();
 
-                // customNormalState is the style's own state object, since GUIStyleState is a
-                // reference type, so the normal and the pressed look both follow the Giftiz state.
                 m_styleButton.active.background = buttonTexture;
-                customNormalState.background = buttonTexture;
+                m_styleButton.normal.background = buttonTexture;
 
                 if (GUI.Button(getRect(GiftizButtonOffset, GiftizScale), string.Empty, m_styleButton))
                 {
