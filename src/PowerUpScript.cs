@@ -108,17 +108,17 @@ public class PowerUpScript : MonoBehaviour
         }
         else
         {
-            float posit = 0.0f;
+            float targetHeight = 0.0f;
             switch (this.state)
             {
                 case 0:
-                    posit = this.startPosition + 1f;
+                    targetHeight = this.startPosition + 1f;
                     break;
                 case 1:
-                    posit = this.startPosition - 1f;
+                    targetHeight = this.startPosition - 1f;
                     break;
             }
-            transform.position = Vector3.MoveTowards(transform.position, new Vector3(transform.position.x, posit, transform.position.z), Time.deltaTime * 2.0f);
+            transform.position = Vector3.MoveTowards(transform.position, new Vector3(transform.position.x, targetHeight, transform.position.z), Time.deltaTime * 2.0f);
         }
     }
 }
